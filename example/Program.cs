@@ -30,7 +30,8 @@ public class Program
     {
         Engine.clear();
         place = 0;
-        parts = new Dictionary<string, object> { { "normal_texture", tex("normal") }, { "selectr_texture", tex("selected") } };
+        parts = new Dictionary<string, object> { { "normal_texture", tex("normal") }, { "selectr_texture", tex("selected") },
+            { "btn_sound", new AudioClip { name = "click" } } };
         var loading = make("loading", null, "loading");
         loading.active = false;
         parts["Loaing_window"] = parts["Loading_window"] = loading;
@@ -152,7 +153,7 @@ public class Program
     static T button<T>(string name, GameObject parent = null) where T : MonoBehaviour, new()
     {
         var g = make(name, parent, "normal");
-        g.AddComponent<AudioSource>().clip = new AudioClip { name = "click" };
+        g.AddComponent<AudioSource>().clip = (AudioClip)parts["btn_sound"];
         var s = g.AddComponent<T>();
         wire(s);
         return s;
@@ -237,11 +238,12 @@ public class Program
         var locks = new GameObject[16];
         for (int i = 0; i < 16; i++)
         {
-            var slot = button<levelno>("level" + (i + 1), window);
+            var name = "level" + (i + 1);
+            var slot = button<levelno>(name, window);
             slot.LevelIndex = i + 1;
-            numbers[i] = make(slot.name + "_no", slot.gameObject).AddComponent<GUIText>();
-            stars[i] = make(slot.name + "_stars", slot.gameObject, "stars0").GetComponent<GUITexture>();
-            locks[i] = make(slot.name + "_lock", slot.gameObject, "lock");
+            numbers[i] = make(name + "_no", slot.gameObject).AddComponent<GUIText>();
+            stars[i] = make(name + "_stars", slot.gameObject, "stars0").GetComponent<GUITexture>();
+            locks[i] = make(name + "_lock", slot.gameObject, "lock");
         }
         parts["levelno_gui"] = numbers;
         parts["star_gui"] = stars;

@@ -29,8 +29,8 @@ public sPause btn;
 	
 	public virtual void Start () {
 
-		
-		
+		// The level picked in the picker, kept by levelno across the scene load.
+		Level_no = levelno.level_no;
 		
 		
 		

@@ -90,7 +90,7 @@ public class buy : MonoBehaviour
             PlayerPrefs.SetInt("TotalCoins", total_doller);
             PlayerPrefs.SetInt("is_car_buyed" + arrow_cars.portion_no, 1);
             // The buy button hides itself once the car is owned.
-            GetComponent<GUITexture>().enabled = false;
+            gameObject.active = false;
             lock_.active = false;
             PlayerPrefs.SetInt("currentcar", arrow_cars.portion_no);
             start_.active = true;
