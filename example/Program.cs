@@ -29,6 +29,8 @@ public class Program
     public static void open(string screen)
     {
         Engine.clear();
+        // A touch that loaded the level ends with the old screen.
+        Input.touches = new Touch[0];
         place = 0;
         parts = new Dictionary<string, object> { { "normal_texture", tex("normal") }, { "selectr_texture", tex("selected") },
             { "btn_sound", new AudioClip { name = "click" } } };
@@ -228,11 +230,6 @@ public class Program
         parts["Portion_gui"] = make("page", window, "page1").GetComponent<GUITexture>();
         parts["portion_Texture"] = textures("page{0}", 1, 5);
         parts["star_Texture"] = textures("stars{0}", 0, 4);
-        // The arrows come first, so their Start saves the first-run unlock count before the slots read it.
-        var next = button<arrow>("Next", window);
-        next.animation_Status = Animation_status.l_animation_out;
-        var back = button<arrow>("Back", window);
-        back.btn = Arrow.Back;
         var numbers = new GUIText[16];
         var stars = new GUITexture[16];
         var locks = new GameObject[16];
@@ -248,8 +245,11 @@ public class Program
         parts["levelno_gui"] = numbers;
         parts["star_gui"] = stars;
         parts["lock_"] = locks;
-        wire(next);
-        wire(back);
+        // The slots start first, before the arrows save the first-run unlock count.
+        var next = button<arrow>("Next", window);
+        next.animation_Status = Animation_status.l_animation_out;
+        var back = button<arrow>("Back", window);
+        back.btn = Arrow.Back;
         button<Menu>("Back_Mainmenu").btn = Status.Back_Mainmenu;
     }
 

@@ -37,6 +37,7 @@ public int levelno;
 		PlayerPrefs.SetInt("Total_unlock_levels",1);
 		}
 		total_level_unlock = PlayerPrefs.GetInt("Total_unlock_levels");
+		Portion_gui.texture = portion_Texture[portion_no];
 		for(int i=0; i< levelno_gui.Length; i++)
 		{
 			// Example with 16 slots and portion_no = 2: slot 0 shows level 33 and is locked when

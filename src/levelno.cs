@@ -41,12 +41,12 @@ public virtual void play_btn_sound()
 			for(int i = 0; i < Input.touchCount; i++)
 			{
 				Touch t = Input.GetTouch(i);
-				if(t.phase ==TouchPhase.Began && GetComponent<GUITexture>().HitTest(t.position) && level_no <=  total_level_unlock)
+				if(t.phase ==TouchPhase.Began && GetComponent<GUITexture>().HitTest(t.position) && LevelIndex + arrow.portion_no *16 <=  total_level_unlock)
 				{
 					btn_gui.texture =selectr_texture;
 					play_btn_sound();
 				}
-				if(t.phase ==TouchPhase.Ended && level_no <=  total_level_unlock)
+				if(t.phase ==TouchPhase.Ended && LevelIndex + arrow.portion_no *16 <=  total_level_unlock)
 				{
 		 			 	btn_gui.texture =normal_texture;
 				}
@@ -95,8 +95,9 @@ public virtual void play_btn_sound()
 	}
 	 public virtual void getunlocklevels()
 	 {
-		 // Reads the count that PauseMenu's Next action raises.
-		 total_level_unlock = PlayerPrefs.GetInt("Total_unlock_levels");
+		 // Reads the count that PauseMenu's Next action raises; before one is saved, only level 1 is
+		 // unlocked, as arrow saves on the first run.
+		 total_level_unlock = PlayerPrefs.GetInt("Total_unlock_levels", 1);
 
 	 }
 	 public virtual bool IsMobile()

@@ -195,6 +195,8 @@ public class Jobs : Play
     [Fact]
     public void an_unlocked_slot_loads_its_level()
     {
+        // First run: level 1 is open even though the slots start before the arrows save the count.
+        Assert.Equal(1, count(run("picker", "click level1"), "load level final 26"));
         PlayerPrefs.SetInt("Total_unlock_levels", 20);
         var printed = run("picker", "wait 0.5", "click Next", "click level3");
         Assert.Equal(19, levelno.level_no);

@@ -24,7 +24,9 @@ public class Rules : Play
         Assert.DoesNotContain("open url", type("hover Rate", "click Rate"));
         Assert.Equal("normal", texture("Rate"));
         Assert.Single(type("touch Rate", "lift Rate").Split('\n'), l => l.StartsWith("open url "));
-        Assert.Equal(1, count(run("picker", "touch level1", "lift level1"), "load level final 26"));
+        var printed = run("picker", "touch level1", "lift level1");
+        Assert.Equal(1, count(printed, "load level final 26"));
+        Assert.DoesNotContain("spawn", printed);
     }
 
     [Fact]
