@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -81,7 +80,7 @@ public class buy : MonoBehaviour
     public virtual void ActionUp()
     {
         total_doller = PlayerPrefs.GetInt("TotalCoins", 0);
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("total_doller = ", total_doller), "price  = "), price[arrow_cars.portion_no]));
+        Debug.Log("total_doller = " + total_doller + "price  = " + price[arrow_cars.portion_no]);
         // price is indexed by the shared car index, so it needs one entry per car. A purchase goes
         // through when coins equal the price, e.g. 500 coins and price 300 leave 200.
         if (total_doller >= price[arrow_cars.portion_no])
