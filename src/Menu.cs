@@ -33,10 +33,9 @@ public class Menu : MonoBehaviour {
 		// elements with a lower z.
 		yield return new WaitForSeconds(1.5f);
 
-		int z = 6;
-		Vector3 y = transform.position;
-		y.z = z;
-		transform.position = y;
+		Vector3 position = transform.position;
+		position.z = 6;
+		transform.position = position;
 		
 	}
 	public virtual void play_btn_sound()

@@ -37,7 +37,7 @@ public class arrow_cars : MonoBehaviour
 
     public int current_car;
 
-    private int total_price;
+    private int total_coins;
 
     public GUIText text_total;
 
@@ -61,8 +61,8 @@ public class arrow_cars : MonoBehaviour
         // Each arrow instance runs this, so the shop always opens on the first car.
         portion_no = 0;
         gui_back.enabled = false;
-        total_price = PlayerPrefs.GetInt("TotalCoins", 0);
-        text_total.text = total_price + string.Empty;
+        total_coins = PlayerPrefs.GetInt("TotalCoins", 0);
+        text_total.text = total_coins + string.Empty;
         // The first car is always marked bought, so there is always a playable car.
         PlayerPrefs.SetInt(shop_type + 0, 1);
         PlayerPrefs.SetInt("is_car_buyed" + 0, 1);

@@ -43,10 +43,9 @@ public class btns_sound : MonoBehaviour {
 			
 			// After 1.5 s the button moves to z = 6 so it draws above GUITextures with a lower z.
 			yield return new WaitForSeconds(1.5f);
-			int z = 6;
-			Vector3 y = transform.position;
-			y.z = z;
-			transform.position = y;
+			Vector3 position = transform.position;
+			position.z = 6;
+			transform.position = position;
 			
 			
 	}

@@ -96,7 +96,7 @@ public class buy : MonoBehaviour
             car_price.texture = tex_price;
         }
         // Runs on failure too, so the label shows the saved coins.
-        text_total.text = string.Empty + total_doller + string.Empty;
+        text_total.text = total_doller + string.Empty;
     }
 
     public virtual bool IsMobile()
