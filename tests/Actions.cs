@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/jobs.md, in its order.
-public class Jobs : Play
+// One test for each thing the game does, from the menu and the shop through the picker to the game.
+public class Actions : Play
 {
     [Theory]
     [InlineData("menu", "highyway", "click select_car")]
